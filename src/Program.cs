@@ -17,9 +17,9 @@ namespace IsAlive {
 				switch (currentFlag) {
 					case 1:
 						try {
-							port = int.Parse(arg);
+							port = ushort.Parse(arg);
 						}
-						catch (FormatException) {
+						catch (Exception e) when (e is FormatException || e is OverflowException) {
 							Console.WriteLine("[FATAL ERROR] Port must be a number!");
 							// Exit does not return; it waits for a key and ends the process with
 							// code 1.
