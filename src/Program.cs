@@ -9,8 +9,8 @@ namespace IsAlive {
 
 		static void Main(string[] args) {
 			int currentFlag = 0;
-			foreach (var i in args) {
-				var arg = i.ToLower();
+			foreach (var token in args) {
+				var arg = token.ToLower();
 				// The value is applied before the second switch inspects the same token, so "-p
 				// 8080" sets the port; any non-flag token resets to 0, so only the token right
 				// after a flag counts as its value.
